@@ -13,6 +13,18 @@ namespace Example
     public class Host
     {
         GameObject pointed;
+        static string last;
+        static int repeats;
+
+        // Prints a line; the same line printed again at once is counted, not repeated.
+        public static void Print(string line)
+        {
+            if (line == last) { repeats++; return; }
+            if (repeats > 0) Console.WriteLine("  (again x" + repeats + ")");
+            repeats = 0;
+            last = line;
+            Console.WriteLine(line);
+        }
 
         // A fresh start of the game, saving to the given folder; the Title scene loads in the first
         // frame.
@@ -30,15 +42,17 @@ namespace Example
         {
             var folder = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "wizard-puzzle-data");
             var host = new Host(folder);
-            Console.WriteLine("[host] save folder: " + folder);
+            EngineHost.Output = Print;
+            Print("[host] save folder: " + folder);
             EngineHost.Frame();
             string line;
             while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
             {
                 if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
-                Console.WriteLine("> " + line);
+                Print("> " + line);
                 host.Run(line);
             }
+            Print("");
         }
 
         public GameObject Find(string name) => EngineHost.Objects.FirstOrDefault(g => g.name == name);
@@ -65,12 +79,12 @@ namespace Example
                     case "part": EngineHost.EndContact(Named(1), Named(2)); break;
                     case "velocity": Named(1).GetComponent<Rigidbody2D>().velocity = new Vector2(Number(2), Number(3)); break;
                     case "show": Show(w.Length > 1 ? Named(1) : null); break;
-                    default: Console.WriteLine("[host] unknown command: " + line); break;
+                    default: Print("[host] unknown command: " + line); break;
                 }
             }
             catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
             {
-                Console.WriteLine("[host] skipped: " + line + " (" + e.Message + ")");
+                Print("[host] skipped: " + line + " (" + e.Message + ")");
             }
         }
 
@@ -122,9 +136,9 @@ namespace Example
 
         void Show(GameObject only)
         {
-            Console.WriteLine("[show] scene " + SceneManager.GetActiveScene().name + string.Format(CultureInfo.InvariantCulture, ", time {0:0.00} s", Time.time));
+            Print("[show] scene " + SceneManager.GetActiveScene().name + string.Format(CultureInfo.InvariantCulture, ", time {0:0.00} s", Time.time));
             foreach (var g in only != null ? new[] { only } : EngineHost.Objects.Where(g => g.activeInHierarchy).ToArray())
-                Console.WriteLine("  " + Describe(g));
+                Print("  " + Describe(g));
         }
     }
 }

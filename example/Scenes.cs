@@ -145,8 +145,8 @@ namespace Example
                 return ui;
             }
             var startUI = Banner("StartUI", "StartText", "Stage" + number + " Start", -400, 0);
-            var missUI = Banner("MissUI", "MissText", "Miss...", 0, -300);
-            var clearUI = Banner("ClearUI", "ClearText", "Stage Clear!", 400, 0);
+            var missUI = Banner("MissUI", "MissText", "Miss...", 0, -310);
+            var clearUI = Banner("ClearUI", "ClearText", "Stage Clear!", 405, 0);
 
             var pauseUI = Inactive(Make("PauseUI", "Untagged", null, 0, 0, typeof(RectTransform)));
             var panel = Make("PausePanel", "Untagged", pauseUI, 0, 0, typeof(RectTransform), typeof(Text));
