@@ -47,6 +47,9 @@ public class StageTests : Play
     public void ClickingAHoveredBlockSpendsMPAndRemovesIt()
     {
         Stage(2);
+        Do("point Block2Piece1", "frames 2");
+        Assert.Equal(0.78f, Get<SpriteRenderer>("Block2").color.r);
+        Assert.Equal(0.78f, Get<SpriteRenderer>("Block2Piece2").color.r);
         Do("point Block1", "frames 1");
         Assert.Equal(0.78f, Get<SpriteRenderer>("Block1").color.r);
         Assert.Equal(0.78f, Get<SpriteRenderer>("Block1Frame").color.r);
