@@ -124,6 +124,7 @@ namespace Example
             var p = g.transform.position;
             var s = string.Format(CultureInfo.InvariantCulture, "{0} [{1}] ({2:0.##}, {3:0.##})", path, g.tag, p.x, p.y);
             if (!g.activeInHierarchy) s += " inactive";
+            if (g.transform.localScale != new Vector3(1, 1, 1)) s += " scale " + g.transform.localScale;
             if (g.GetComponent<Text>() is Text text) s += string.Format(CultureInfo.InvariantCulture, " text \"{0}\" alpha {1:0.###}", text.text, text.color.a);
             if (g.GetComponent<Image>() is Image image) s += " image " + (image.sprite?.name ?? "none") + (image.enabled ? "" : " hidden");
             if (g.GetComponent<SpriteRenderer>() is SpriteRenderer sr) s += " sprite " + (sr.sprite?.name ?? "none") + " " + sr.color;

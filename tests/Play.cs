@@ -13,7 +13,7 @@ using Xunit;
 // commands a player types; a temporary save folder and fresh statics for each test.
 public abstract class Play : IDisposable
 {
-    protected readonly string Data = Directory.CreateTempSubdirectory().FullName;
+    protected readonly string Data = Directory.CreateTempSubdirectory("wizard-test-").FullName;
     protected Host Game;
 
     protected Play()
