@@ -35,7 +35,7 @@ namespace UnityEngine
     }
 
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezeAll = 7 }
 
     public class Rigidbody2D : Component
     {
@@ -63,7 +63,7 @@ namespace UnityEngine
         public Bounds bounds => new Bounds { size = transform.localScale };
     }
 
-    public enum TransparencySortMode { Default, Perspective, Orthographic, CustomAxis }
+    public enum TransparencySortMode { Default, Orthographic }
 
     public class Camera : Behaviour
     {
@@ -125,7 +125,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum KeyCode { None, Space, UpArrow, DownArrow, RightArrow, LeftArrow, A, D, Escape, PageDown, Return, Mouse0, Mouse1 }
+    public enum KeyCode { None, Space, UpArrow, RightArrow, LeftArrow, A, D, Escape, PageDown, Mouse0, Mouse1 }
 
     public static class Input
     {

@@ -104,7 +104,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() where T : class => gameObject.GetComponents<T>();
@@ -150,7 +149,6 @@ namespace UnityEngine
             }
         }
         public Transform root => parentValue == null ? this : parentValue.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public Vector3 position

@@ -106,6 +106,20 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void StageElevenAsksForNewMusic()
+    {
+        Stage(10);
+        Do("touch Player Gate", "wait 1.6", "click NextButton", "frames 2");
+        Assert.Null(Obj("StageBGM"));
+        Do("wait 1");
+        Assert.Equal("Stage11", Scene);
+        Assert.NotNull(Obj("StageBGM"));
+        Assert.Equal(2, Heard("StageBGM starts StageMusic"));
+        Do("frames 1");
+        Assert.NotNull(Obj("StageBGM"));
+    }
+
+    [Fact]
     public void ClearsSaveTheFurthestStageAndThePageThatTheTitleReadsBack()
     {
         OpeningWave.StageClearNumber = 12;

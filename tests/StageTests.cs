@@ -37,7 +37,9 @@ public class StageTests : Play
         Assert.True(Heard("WizardRunSound") > 0);
         Do("release LeftArrow", "hold D", "frames 2");
         Assert.Equal(0f, Obj("Player").transform.rotation.eulerAngles.y);
-        Do("release D", "tap Space", "part Player Ground", "frames 1");
+        Do("release D", "frames 1");
+        Assert.True(Get<Animator>("Player").bools["idle"]);
+        Do("tap Space", "part Player Ground", "frames 1");
         Assert.Equal(5.85f, Get<Rigidbody2D>("Player").velocity.y);
         Assert.Equal(1, Heard("JumpSound"));
         Assert.True(Get<Animator>("Player").bools["isJump"]);
