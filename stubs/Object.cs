@@ -25,7 +25,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => other is Object o ? this == o : other is null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object obj)
         {
