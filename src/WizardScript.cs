@@ -344,6 +344,7 @@ public class WizardScript : MonoBehaviour
             isFall = false;
             takeFallOverFlag = false;
             rbmagnitude = 0;
+            FallBlockOnFlag = false;
         }
 
 

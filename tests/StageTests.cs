@@ -117,6 +117,8 @@ public class StageTests : Play
     {
         OpeningWave.StageClearNumber = 2;
         Stage(2);
+        // Riding a falling block, then stepping off it onto the stage, leaves the wizard grounded.
+        Do("velocity Block2 0 -1", "frames 2", "touch Player Block2", "frames 2", "part Player Block2", "frames 1");
         Do("touch Player Gate", "wait 0.4");
         Assert.False(Wizard.ClearFlag);
         Do("wait 0.2");
