@@ -109,10 +109,9 @@ public class BlockScript : MonoBehaviour
                 BlockClickSoundFlag = true;
             }
 
-            if (Input.GetMouseButtonDown(0))//左クリック判定
+            if (Input.GetMouseButtonDown(0) && !BlockScaleDownFlag)//左クリック判定
             {
-                // Nothing here stops a second click on the same block before it vanishes, though
-                // disabling the colliders should end OnMouseOver.
+                // A block already shrinking takes no second click, even while the hover lasts.
                 mp.MP = mp.MP - 1;
                 BlockParticle.SetActive(true);
                 for(int i = 0;i < BlockCols.Length;i++)

@@ -58,6 +58,11 @@ public class StageTests : Play
         Assert.Equal(1, Heard("Block1 plays カーソル移動3"));
         Do("click", "frames 1");
         Assert.Equal(2, MP);
+        // A piece updated before its block would forward the hover once more: a second click on
+        // the shrinking block spends nothing.
+        Obj("Block1").SendMessage("OnMouseOver");
+        Do("click", "frames 1");
+        Assert.Equal(2, MP);
         Assert.True(Obj("Block1Particle").activeSelf);
         float scale = Obj("Block1").transform.localScale.x;
         Do("frames 5");
