@@ -350,6 +350,7 @@ public class OpeningWave : MonoBehaviour
         else
         {
             SkipIntervalTime = 0f;
+            SkipUITime = 0f;
         }
 
         if (OpeningTime > OpeningStartTime)
