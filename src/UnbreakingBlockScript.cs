@@ -40,7 +40,7 @@ public class UnbreakingBlockScript : MonoBehaviour
         }
 
         // Nothing happens while an object tagged "Tutorial" exists.
-        if (OnMouseFlag && BlockClickFlag && !(bool)GameObject.FindGameObjectWithTag("Tutorial"))
+        if (OnMouseFlag && BlockClickFlag && !GameObject.FindGameObjectWithTag("Tutorial"))
         {
             if (Input.GetMouseButtonDown(0))
             {

@@ -44,7 +44,7 @@ public class WizardAnim : MonoBehaviour
     {
         // This looks up the object by its name "Tutorial", whereas other scripts look it up by
         // tag.
-        if (!wizard.ClearFlag && !wizard.DeadFlag && !wave.StartFlag && !wave.PauseFlag && !(bool)GameObject.Find("Tutorial"))
+        if (!wizard.ClearFlag && !wizard.DeadFlag && !wave.StartFlag && !wave.PauseFlag && !GameObject.Find("Tutorial"))
         {
             // A drop of any size plays a single attack, e.g. MP going from 5 to 3 in one frame
             // still counts as one.
