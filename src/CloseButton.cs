@@ -59,7 +59,7 @@ public class CloseButton : MonoBehaviour
 
         if (ButtonPushFlag)
         {
-            StageSelectText.text = ("End The Game!").ToString();
+            StageSelectText.text = "End The Game!";
         }
 
         // Exact float comparison, so the sprite changes only when the screen has settled exactly
@@ -98,7 +98,7 @@ public class CloseButton : MonoBehaviour
         // The hover prompt and sound only appear while the button is usable.
         if (this.gameObject.GetComponent<Button>().interactable == true)
         {
-            StageSelectText.text = ("End The Game?").ToString();
+            StageSelectText.text = "End The Game?";
             ExitButtonSource.PlayOneShot(ButtonSound);
         }
     }

@@ -52,7 +52,7 @@ public class TutorialScript : MonoBehaviour
             // going past the last page ends the tutorial.
             if (NowTextCount < TutorialALLText.Length)
             {
-                text.text = TutorialALLText[NowTextCount].ToString();
+                text.text = TutorialALLText[NowTextCount];
                 // Clicks made while the pointer is over the skip button do not also turn the page.
                 if (Input.GetMouseButtonDown(0) && !tutorialSkip.TutorialSkipFlag)
                 {
