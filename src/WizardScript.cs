@@ -516,7 +516,7 @@ public class WizardScript : MonoBehaviour
             
             if (collision.gameObject.GetComponent<BlockScript>().BlockFallFlag)
             {
-                if (collision.gameObject.transform.position.y - collision.gameObject.transform.localScale.y + -0.28f > this.gameObject.transform.position.y)
+                if (collision.gameObject.transform.position.y - collision.gameObject.transform.localScale.y - 0.28f > this.gameObject.transform.position.y)
                 {
                     WizardSource.PlayOneShot(BlockHitSound);
                     DeadFlag = true;
@@ -528,7 +528,7 @@ public class WizardScript : MonoBehaviour
         {
             if (collision.gameObject.GetComponent<ClossBlockScript>().BlockFallFlag)
             {
-                if (collision.gameObject.transform.position.y - collision.gameObject.transform.localScale.y + -0.28f > this.gameObject.transform.position.y)
+                if (collision.gameObject.transform.position.y - collision.gameObject.transform.localScale.y - 0.28f > this.gameObject.transform.position.y)
                 {
                     WizardSource.PlayOneShot(BlockHitSound);
                     DeadFlag = true;
@@ -540,7 +540,7 @@ public class WizardScript : MonoBehaviour
         {
             if (collision.gameObject.GetComponent<FallUnbreakingBlockScript>().BlockFallFlag)
             {
-                if (collision.gameObject.transform.position.y - collision.gameObject.transform.localScale.y + -0.28f > this.gameObject.transform.position.y)
+                if (collision.gameObject.transform.position.y - collision.gameObject.transform.localScale.y - 0.28f > this.gameObject.transform.position.y)
                 {
                     WizardSource.PlayOneShot(BlockHitSound);
                     DeadFlag = true;
@@ -552,7 +552,7 @@ public class WizardScript : MonoBehaviour
         {
             if (collision.gameObject.GetComponent<FallUnbreakingBlockChildScript>().BlockFallFlag)
             {
-                if (collision.gameObject.transform.position.y - collision.gameObject.transform.localScale.y + -0.28f > this.gameObject.transform.position.y)
+                if (collision.gameObject.transform.position.y - collision.gameObject.transform.localScale.y - 0.28f > this.gameObject.transform.position.y)
                 {
                     WizardSource.PlayOneShot(BlockHitSound);
                     DeadFlag = true;
