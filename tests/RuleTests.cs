@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on: locks, MP, pages, input, crushing and the save files.
+// The rules that play rests on: locks, MP, pages, input, crushing and the save files.
 public class RuleTests : Play
 {
     WizardScript Wizard => Get<WizardScript>("Player");

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8 to 21: the stage scenes and what both kinds of scene share.
+// What the stage scenes do, and what both kinds of scene share.
 public class StageTests : Play
 {
     int MP => Get<MPScript>("MP").MP;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 7: the title scene.
+// What the title scene does.
 public class TitleTests : Play
 {
     [Fact]
